@@ -510,12 +510,11 @@ public class gm_Controller : MonoBehaviour
 			
 			if(swingFactor<0)
 			{GUI.DrawTexture(new Rect(native_width-left.width,native_height/2-left.height/2-15,left.width,left.height),left);
-			// The value is shown as integer part "." hundredths. Hundredths below 10 lose the
-			// leading zero, so 1.05 shows as "1.5".
-			GUI.Label(new Rect(native_width-120,native_height/2-20,182,136),(Mathf.FloorToInt(Mathf.Abs(swingFactor))+"."+Mathf.FloorToInt((Mathf.Abs(swingFactor)%1)*100)).ToString(),dis);}
+			// The value is shown as integer part "." two-digit hundredths.
+			GUI.Label(new Rect(native_width-120,native_height/2-20,182,136),(Mathf.FloorToInt(Mathf.Abs(swingFactor))+"."+Mathf.FloorToInt((Mathf.Abs(swingFactor)%1)*100).ToString("00")).ToString(),dis);}
 			else
 			{GUI.DrawTexture(new Rect(native_width-rite.width-8,native_height/2-rite.height/2-15,rite.width,rite.height),rite);
-			GUI.Label(new Rect(native_width-135,native_height/2-20,182,136),Mathf.FloorToInt(swingFactor)+"."+Mathf.FloorToInt((swingFactor%1)*100),dis);}
+			GUI.Label(new Rect(native_width-135,native_height/2-20,182,136),Mathf.FloorToInt(swingFactor)+"."+Mathf.FloorToInt((swingFactor%1)*100).ToString("00"),dis);}
 			
 			GUI.DrawTexture(new Rect(20,native_height/2-64,128,128),distance_bg);
 			GUI.Label(new Rect(45,native_height/2-5,128,64),""+Mathf.FloorToInt(Mathf.Abs(distance))+" y",dis);
@@ -580,7 +579,7 @@ public class gm_Controller : MonoBehaviour
 			{
 				if(rem_time>1)
 				{
-					// In timed mode, the clock counts down at half real speed, so 90 starts as 45
+					// In timed mode, the clock counts down at half real speed, so 90 lasts 180
 					// real seconds of play. The game ends once rem_time drops to 1 or below.
 					rem_time-=Time.deltaTime/2;
 

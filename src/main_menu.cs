@@ -212,6 +212,7 @@ public class main_menu : MonoBehaviour {
 		        // The click plays before the value is stored, so turning sound off still sounds
 		        // once.
 		        if (GUI.Button (new Rect (native_width/2-83, native_height-400, 166, 166),string.Empty,sound_on)) {
+					if(PlayerPrefs.GetInt("sound")==0) audio.PlayOneShot(click_sound);
 		            PlayerPrefs.SetInt("sound",1);
 		        }
 			}else{
