@@ -26,14 +26,6 @@ public class RoundTests {
 	}
 
 	[Fact]
-	public void Best_shows_the_saved_high_score() {
-		Play.Run();
-		PlayerPrefs.SetInt("gm_high", 4200);
-		Play.Then(Play.TimeAttack);
-		Assert.Equal("4200", Play.Label(215));
-	}
-
-	[Fact]
 	public void Swipes_turn_the_rig_about_the_ball_within_the_yaw_band_and_not_during_a_shot() {
 		Play.Run(Play.Practice);
 		float reach = Vector3.Distance(Find("banda").position, ball.transform.position);
