@@ -230,39 +230,39 @@ public class Ball : MonoBehaviour {
 		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(resx, resy, 1));
 		
 		if(ishole){
-			// Grows by 0.5 per second. Lerp clamps at 1, so the pop-up reaches full texture size
-			// after 2 s and stays centred.
-			mango+=Time.deltaTime/2;
+			// Grows by 0.5 per second, counted on the repaint event only, as OnGUI runs several times a
+			// frame. Lerp clamps at 1, so the pop-up reaches full texture size after 2 s and stays centred.
+			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
 			variable=Mathf.Lerp(0,wonderful.width,mango);
 			h_variable=Mathf.Lerp(0,wonderful.height,mango);
 			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),wonderful);
 		}
 		else if(is500){
-			mango+=Time.deltaTime/2;
+			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
 			variable=Mathf.Lerp(0,p500.width,mango);
 			h_variable=Mathf.Lerp(0,p500.height,mango);
 			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),p500);
 		}
 		else if(is1000){
-			mango+=Time.deltaTime/2;
+			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
 			variable=Mathf.Lerp(0,p1000.width,mango);
 			h_variable=Mathf.Lerp(0,p1000.height,mango);
 			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),p1000);
 		}
 		else if(is2000){
-			mango+=Time.deltaTime/2;
+			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
 			variable=Mathf.Lerp(0,p2000.width,mango);
 			h_variable=Mathf.Lerp(0,p2000.height,mango);
 			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),p2000);
 		}
 		else if(is3000){
-			mango+=Time.deltaTime/2;
+			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
 			variable=Mathf.Lerp(0,p3000.width,mango);
 			h_variable=Mathf.Lerp(0,p3000.height,mango);
 			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),p3000);
 		}
 		else if(ismiss){
-			mango+=Time.deltaTime/2;
+			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
 			variable=Mathf.Lerp(0,oops.width,mango);
 			h_variable=Mathf.Lerp(0,oops.height,mango);
 			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),oops);

@@ -228,9 +228,10 @@ public class gm_Controller : MonoBehaviour
 			if(PlayerPrefs.GetInt("sound")==0)
 				audio.PlayOneShot(hit_sound);
 			
-			isGamePaused=true;
-			Time.timeScale=0;
-			AdsManager.SharedObject().ShowBanner();
+			isGamePaused=false;
+			Time.timeScale=1;
+			AdsManager.SharedObject().HideBanner();
+			Invoke("pauseAdTrue",0.5f);
 		}
 		
 
@@ -581,7 +582,7 @@ public class gm_Controller : MonoBehaviour
 				{
 					// In timed mode, the clock counts down at half real speed, so 90 lasts 180
 					// real seconds of play. The game ends once rem_time drops to 1 or below.
-					rem_time-=Time.deltaTime/2;
+					if(Event.current.type==EventType.Repaint) rem_time-=Time.deltaTime/2;
 
 					GUI.Label(new Rect(native_width-140,10,150,100),"Time",labelStyle);
 					GUI.DrawTexture(new Rect(native_width-time_bg.width,70,time_bg.width,time_bg.height),time_bg);

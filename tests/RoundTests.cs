@@ -207,6 +207,10 @@ public class RoundTests {
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(AdsManager.SharedObject().bannerShown);
 		Assert.True(gm_Controller.rem_time < time);
+		Play.Then("key Escape", "wait 0.1", "key Escape", "wait 1");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(Play.Shows("gamepaused"));
+		Assert.False(AdsManager.SharedObject().bannerShown);
 		Play.Then("key Escape", "wait 0.1", "tap 400 702");
 		Assert.Equal(3, Play.Count("load: green_meadows") + Play.Count("load: main_menu"));
 		Play.Then("key Escape", "wait 0.1", "tap 158 702", "wait 0.02");
