@@ -512,7 +512,7 @@ public class gm_Controller : MonoBehaviour
 			if(swingFactor<0)
 			{GUI.DrawTexture(new Rect(native_width-left.width,native_height/2-left.height/2-15,left.width,left.height),left);
 			// The value is shown as integer part "." two-digit hundredths.
-			GUI.Label(new Rect(native_width-120,native_height/2-20,182,136),(Mathf.FloorToInt(Mathf.Abs(swingFactor))+"."+Mathf.FloorToInt((Mathf.Abs(swingFactor)%1)*100).ToString("00")).ToString(),dis);}
+			GUI.Label(new Rect(native_width-120,native_height/2-20,182,136),Mathf.FloorToInt(Mathf.Abs(swingFactor))+"."+Mathf.FloorToInt((Mathf.Abs(swingFactor)%1)*100).ToString("00"),dis);}
 			else
 			{GUI.DrawTexture(new Rect(native_width-rite.width-8,native_height/2-rite.height/2-15,rite.width,rite.height),rite);
 			GUI.Label(new Rect(native_width-135,native_height/2-20,182,136),Mathf.FloorToInt(swingFactor)+"."+Mathf.FloorToInt((swingFactor%1)*100).ToString("00"),dis);}
