@@ -30,9 +30,9 @@ public class Ball : MonoBehaviour {
 	private bool ismiss=false;
 	private bool ishole=false;
 	
-	private float mango=0;
-	private float variable=0; //800 ki jagah
-	private float h_variable=0; //1280 ki jagah
+	private float grow=0;
+	private float pop_width=0; //800 ki jagah
+	private float pop_height=0; //1280 ki jagah
 	
 	public Texture fh_mat;
 	public Texture ot_mat;
@@ -232,40 +232,40 @@ public class Ball : MonoBehaviour {
 		if(ishole){
 			// Grows by 0.5 per second, counted on the repaint event only, as OnGUI runs several times a
 			// frame. Lerp clamps at 1, so the pop-up reaches full texture size after 2 s and stays centred.
-			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
-			variable=Mathf.Lerp(0,wonderful.width,mango);
-			h_variable=Mathf.Lerp(0,wonderful.height,mango);
-			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),wonderful);
+			if(Event.current.type==EventType.Repaint) grow+=Time.deltaTime/2;
+			pop_width=Mathf.Lerp(0,wonderful.width,grow);
+			pop_height=Mathf.Lerp(0,wonderful.height,grow);
+			GUI.DrawTexture(new Rect(native_width/2-pop_width/2,native_height/2-pop_height/2,pop_width,pop_height),wonderful);
 		}
 		else if(is500){
-			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
-			variable=Mathf.Lerp(0,p500.width,mango);
-			h_variable=Mathf.Lerp(0,p500.height,mango);
-			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),p500);
+			if(Event.current.type==EventType.Repaint) grow+=Time.deltaTime/2;
+			pop_width=Mathf.Lerp(0,p500.width,grow);
+			pop_height=Mathf.Lerp(0,p500.height,grow);
+			GUI.DrawTexture(new Rect(native_width/2-pop_width/2,native_height/2-pop_height/2,pop_width,pop_height),p500);
 		}
 		else if(is1000){
-			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
-			variable=Mathf.Lerp(0,p1000.width,mango);
-			h_variable=Mathf.Lerp(0,p1000.height,mango);
-			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),p1000);
+			if(Event.current.type==EventType.Repaint) grow+=Time.deltaTime/2;
+			pop_width=Mathf.Lerp(0,p1000.width,grow);
+			pop_height=Mathf.Lerp(0,p1000.height,grow);
+			GUI.DrawTexture(new Rect(native_width/2-pop_width/2,native_height/2-pop_height/2,pop_width,pop_height),p1000);
 		}
 		else if(is2000){
-			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
-			variable=Mathf.Lerp(0,p2000.width,mango);
-			h_variable=Mathf.Lerp(0,p2000.height,mango);
-			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),p2000);
+			if(Event.current.type==EventType.Repaint) grow+=Time.deltaTime/2;
+			pop_width=Mathf.Lerp(0,p2000.width,grow);
+			pop_height=Mathf.Lerp(0,p2000.height,grow);
+			GUI.DrawTexture(new Rect(native_width/2-pop_width/2,native_height/2-pop_height/2,pop_width,pop_height),p2000);
 		}
 		else if(is3000){
-			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
-			variable=Mathf.Lerp(0,p3000.width,mango);
-			h_variable=Mathf.Lerp(0,p3000.height,mango);
-			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),p3000);
+			if(Event.current.type==EventType.Repaint) grow+=Time.deltaTime/2;
+			pop_width=Mathf.Lerp(0,p3000.width,grow);
+			pop_height=Mathf.Lerp(0,p3000.height,grow);
+			GUI.DrawTexture(new Rect(native_width/2-pop_width/2,native_height/2-pop_height/2,pop_width,pop_height),p3000);
 		}
 		else if(ismiss){
-			if(Event.current.type==EventType.Repaint) mango+=Time.deltaTime/2;
-			variable=Mathf.Lerp(0,oops.width,mango);
-			h_variable=Mathf.Lerp(0,oops.height,mango);
-			GUI.DrawTexture(new Rect(native_width/2-variable/2,native_height/2-h_variable/2,variable,h_variable),oops);
+			if(Event.current.type==EventType.Repaint) grow+=Time.deltaTime/2;
+			pop_width=Mathf.Lerp(0,oops.width,grow);
+			pop_height=Mathf.Lerp(0,oops.height,grow);
+			GUI.DrawTexture(new Rect(native_width/2-pop_width/2,native_height/2-pop_height/2,pop_width,pop_height),oops);
 		}
 	}
 }

@@ -9,16 +9,16 @@ public class SmoothFollow : MonoBehaviour {
 	public float heightDamping = 2.0f;
 	public float rotationDamping = 3.0f;
 	
-	private float mango=0;
+	private float zoom=0;
 
 	void LateUpdate () {
 		// After landing, the camera distance eases from 30 to 20 over 3 s. Lerp clamps, so it
 		// reaches exactly 20. Clearing Ball.thapa then re-enables Ball's first-zone bonuses.
 		if(Ball.thapa){
-			mango+=Time.deltaTime/3;
-			distance=Mathf.Lerp(30,20,mango);
+			zoom+=Time.deltaTime/3;
+			distance=Mathf.Lerp(30,20,zoom);
 			if(distance==20){
-				mango=0;
+				zoom=0;
 				Ball.thapa=false;
 			}
 		}

@@ -25,8 +25,8 @@ public class gm_Controller : MonoBehaviour
 	private float native_width=800;
 	private float native_height =1280;
 	
-	private float mango;
-	private float variable;
+	private float meter_time;
+	private float power;
 	
 	private float stime;
 	private float svalue;
@@ -46,7 +46,7 @@ public class gm_Controller : MonoBehaviour
 	private bool isLevelFailAd;
 	private bool isPauseAd;
 	
-	private bool atom;
+	private bool released;
 	private bool shot;
 	private bool flik;
 	private bool daction;
@@ -117,7 +117,7 @@ public class gm_Controller : MonoBehaviour
 		
 		Global.score=0;
 		
-		atom=true;
+		released=true;
 		lleft=true;
 		rrite=true;
 		
@@ -302,7 +302,7 @@ public class gm_Controller : MonoBehaviour
 	
 	private IEnumerator action()
 	{
-		Debug.Log(variable);
+		Debug.Log(power);
 	
 		if(PlayerPrefs.GetInt("sound")==0)
 		audio.PlayOneShot(danda_sound);
@@ -323,7 +323,7 @@ public class gm_Controller : MonoBehaviour
 		// captured before the wait, so looking around during the delay does not change the aim. At
 		// full power, 5, the ball gets 6000 times each horizontal component of dir and 2000
 		// upward.
-		ball.rigidbody.AddForce((dir.x*1200*variable),variable*400,(dir.z*variable*1200));
+		ball.rigidbody.AddForce((dir.x*1200*power),power*400,(dir.z*power*1200));
 		
 		if(PlayerPrefs.GetInt("sound")==0)
 		audio.PlayOneShot(hit_sound);
@@ -530,46 +530,46 @@ public class gm_Controller : MonoBehaviour
 				
 				danda.transform.eulerAngles=new Vector3(svalue,danda.transform.eulerAngles.y,danda.transform.eulerAngles.z);
 				
-				atom=false;
+				released=false;
 				
 				// The power meter swings back and forth while the button is held. On even inc_dec,
-				// variable climbs 0 to 5 over one second of mango. On odd inc_dec, it falls 5 to
-				// 0. Each completed sweep resets mango and increments inc_dec.
+				// power climbs 0 to 5 over one second of meter_time. On odd inc_dec, it falls 5 to
+				// 0. Each completed sweep resets meter_time and increments inc_dec.
 				if(inc_dec%2==0)
 				{
-					mango+=Time.deltaTime;
-					variable=Mathf.Lerp(0,5,mango);
+					meter_time+=Time.deltaTime;
+					power=Mathf.Lerp(0,5,meter_time);
 				
 				
-					// Mathf.Lerp clamps t to 1, so variable equals exactly 5 once mango reaches 1.
+					// Mathf.Lerp clamps t to 1, so power equals exactly 5 once meter_time reaches 1.
 					// The equality test therefore does fire.
-					if(variable==5)
+					if(power==5)
 					{
-						mango=0;inc_dec++;
+						meter_time=0;inc_dec++;
 					}
 				}
 				else
 				{
-					mango+=Time.deltaTime;
-					variable=Mathf.Lerp(5,0,mango);
+					meter_time+=Time.deltaTime;
+					power=Mathf.Lerp(5,0,meter_time);
 				
-					if(variable==0)
+					if(power==0)
 					{
-						mango=0;inc_dec++;
+						meter_time=0;inc_dec++;
 					}
 				}
 				
 		// Growing the power meter: the rect uses negative width and height so it extends left and
-		// up from its anchor. Its height is one fifth of pb.height per unit of variable, so
-		// variable 2.5 draws half the texture.
-		GUI.DrawTexture(new Rect(native_width-103.5f,native_height-237	,-pb.width,-(pb.height/5)*variable),pb);
+		// up from its anchor. Its height is one fifth of pb.height per unit of power, so
+		// power 2.5 draws half the texture.
+		GUI.DrawTexture(new Rect(native_width-103.5f,native_height-237	,-pb.width,-(pb.height/5)*power),pb);
 			}
 			else 
 			if(Event.current.type==EventType.Repaint)
 			{
-				if(!atom)
-				{	atom=true;
-					mango=0;
+				if(!released)
+				{	released=true;
+					meter_time=0;
 					inc_dec=0;stime=0;
 					if(!flik)
 						StartCoroutine(action());
